@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using System.IO;
+using Zenlebex.Sqs.Common.GameDatas;
+
+namespace Zenlebex.Sqs.Common
+{
+    public interface ICustomSerialize<T> where T : struct
+    {
+        int Size();
+        void Serialize(T inst, ref byte[] bytes);
+        void Deserialize(byte[] bytes, ref T inst);
+    }
+    /// <summary>
+    /// Writes each value as an int32 byte count followed by that many bytes from the type's own
+    /// Serialize.
+    /// </summary>
+    public class CustomSerializer<T> where T : struct, ICustomSerialize<T>
+    {
+        public static void Write(ref BinaryWriter binWriter, T obj)
+        {
+            int size = obj.Size();
+            byte[] input = new byte[size];
+            obj.Serialize(obj, ref input);
+            binWriter.Write(size);
+            binWriter.Write(input);
+        }
+
+        /// <summary>
+        /// No length prefix here, unlike Write. Pair it with Deserialize, not Read.
+        /// </summary>
+        public static byte[] Serialize(object obj)
+        {
+            T skillData = (T)obj;
+            byte[] input = new byte[skillData.Size()];
+            skillData.Serialize(skillData, ref input);
+            return input;
+        }
+
+        public static object Deserialize(byte[] source)
+        {
+            T skillData = new T();
+            skillData.Deserialize(source, ref skillData);
+            return skillData;
+        }
+
+        public static T Read(ref BinaryReader binReader)
+        {
+            int size = binReader.ReadInt32();
+            T instance = new T();
+            instance.Deserialize(binReader.ReadBytes(ReadableCount(binReader, size)), ref instance);
+            return instance;
+        }
+
+        /// <summary>
+        /// Caps the read at the bytes left in a seekable stream, so a corrupt large prefix cannot
+        /// size an oversized read. A negative size is passed through unchanged.
+        /// </summary>
+        private static int ReadableCount(BinaryReader binReader, int size)
+        {
+            Stream stream = binReader.BaseStream;
+            if (size > 0 && stream.CanSeek)
+            {
+                long remaining = stream.Length - stream.Position;
+                if (remaining < size)
+                    return remaining > 0 ? (int)remaining : 0;
+            }
+            return size;
+        }
+
+        public static int Size(T obj)
+        {
+            // Payload plus the 4-byte prefix that Write adds.
+            return obj.Size() + 4/*size*/;
+        }
+
+        public static int SizeArray(T[] arr)
+        {
+            if (arr == null)
+            {
+                // Null and empty arrays both take only the 4-byte count and are read back as an
+                // empty array.
+                return 4/*size*/;
+            }
+            else
+            {
+                int size = 0;
+                for (int i = 0; i < arr.Length; i++)
+                {
+                    size += Size(arr[i]);
+                }
+                size += 4;/*size*/
+                return size;
+            }
+        }
+
+        public static void WriteArray(ref BinaryWriter binWriter, T[] arr)
+        {
+            if (arr == null)
+            {
+                binWriter.Write(0);
+            }
+            else
+            {
+                binWriter.Write(arr.Length);
+                for (int i = 0; i < arr.Length; i++)
+                {
+                    Write(ref binWriter, arr[i]);
+                }
+            }
+        }
+
+        public static T[] ReadArray(ref BinaryReader binReader)
+        {
+            int arrSize = binReader.ReadInt32();
+            // Rejects a negative count before reading any element.
+            if (arrSize < 0)
+                throw new InvalidDataException("Invalid array length: " + arrSize);
+            List<T> arr = new List<T>();
+            for (int i = 0; i < arrSize; i++)
+            {
+                arr.Add(Read(ref binReader));
+            }
+            return arr.ToArray();
+        }
+    }
+}

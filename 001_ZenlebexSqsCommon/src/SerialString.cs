@@ -1,0 +1,58 @@
+using System.IO;
+using System.Text;
+
+namespace Zenlebex.Sqs.Common
+{   
+    /// <summary>
+    /// Strings are stored as an int32 byte count followed by UTF-16 little-endian bytes, two per
+    /// char in the basic range.
+    /// </summary>
+    public class SerialString
+    {
+        public SerialString()
+        {
+
+        }
+
+        private static byte[] Serialize(string str)
+        {
+            return System.Text.Encoding.Unicode.GetBytes(str);
+        }
+
+        private static string Deserialize(byte[] bytes)
+        {
+            return System.Text.Encoding.Unicode.GetString(bytes);
+        }
+
+        public static int GetByteCount(string str)
+        {
+            // For example, "abc" takes 6 bytes plus the 4-byte prefix, 10 in all.
+            return System.Text.Encoding.Unicode.GetByteCount(str) + 4;/*size*/
+        }
+        public static void Write(ref BinaryWriter binWriter, string str)
+        {
+            byte[] input = Serialize(str);
+            binWriter.Write(input.Length);
+            binWriter.Write(input);
+        }
+
+        public static string Read(ref BinaryReader binReader)
+        {
+            int Size = binReader.ReadInt32();
+            // Clamped like CustomSerializer, so a truncated stream gives a shorter string.
+            return Deserialize(binReader.ReadBytes(ReadableCount(binReader, Size)));
+        }
+
+        private static int ReadableCount(BinaryReader binReader, int size)
+        {
+            Stream stream = binReader.BaseStream;
+            if (size > 0 && stream.CanSeek)
+            {
+                long remaining = stream.Length - stream.Position;
+                if (remaining < size)
+                    return remaining > 0 ? (int)remaining : 0;
+            }
+            return size;
+        }
+    }
+}
