@@ -75,7 +75,7 @@ namespace Zenlebex.Sqs.Common
                     case AttributeType.HP:
                         // For example 30 of 120 HP gives 0.25. The share is compared against
                         // Proportion, which should be in the same 0 to 1 scale.
-                        return Compare(player.HP / player.MaxHP);
+                        return Compare((float)player.HP / player.MaxHP);
                     default:
                         break;
                 }

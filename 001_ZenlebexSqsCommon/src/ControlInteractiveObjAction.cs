@@ -3,7 +3,6 @@ using System.Xml;
 using System.Collections.Generic;
 using Zenlebex.Sqs.Common.Class;
 using Zenlebex.Sqs.Common;
-using ClientMessage = Zenlebex.Sqs.Common.Class.Message;
 
 namespace Zenlebex.Sqs.Common
 {

@@ -1,15 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
-using Zenlebex.Sqs.Common.GameDatas;
 
 namespace Zenlebex.Sqs.Common
 {
-    public interface ICustomSerialize<T> where T : struct
-    {
-        int Size();
-        void Serialize(T inst, ref byte[] bytes);
-        void Deserialize(byte[] bytes, ref T inst);
-    }
     /// <summary>
     /// Writes each value as an int32 byte count followed by that many bytes from the type's own
     /// Serialize.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Text;
 using Zenlebex.Sqs;
-using ClientMessage = Zenlebex.Sqs.Common.Class.Message;
 
 namespace Zenlebex.Sqs.Common {
 	/*

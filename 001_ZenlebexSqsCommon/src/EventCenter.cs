@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Zenlebex.Sqs.Common.Class.Character;
+using AttackType = Zenlebex.Sqs.Common.Class.Character.AttackType;
 
 namespace Zenlebex.Sqs.Common
 {

@@ -1,9 +1,6 @@
 using System.Xml;
 using Zenlebex.Sqs.Common.Class;
-using Zenlebex.Sqs.Common.Class.EventSystem;
-using Zenlebex.Sqs.Common.Class.EventSystem.Condition;
 using Zenlebex.Framework.Logging;
-using Zenlebex.Sqs.Common.Class.EventSystem.Action;
 
 namespace Zenlebex.Sqs.Common {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Zenlebex.Sqs.Common.Class;
-using ClientMessage = Zenlebex.Sqs.Common.Class.Message;
 
 namespace Zenlebex.Sqs.Common {
 	/// <summary>

@@ -1,7 +1,5 @@
 using Zenlebex.Sqs.Common;
 using Zenlebex.Sqs.Common.Class;
-using Zenlebex.Sqs.Common.Service.Tasks.Task;
-using Zenlebex.Sqs.Common.Service.Type;
 
 namespace Zenlebex.Sqs.Common
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Zenlebex.Sqs.Common.Class;
-using ClientMessage = Zenlebex.Sqs.Common.Class.Message;
 
 namespace Zenlebex.Sqs.Common {
 	public struct LevelInfoData : ICustomSerialize<LevelInfoData> {

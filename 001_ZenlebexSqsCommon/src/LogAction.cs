@@ -2,7 +2,6 @@ using System.Xml;
 using Zenlebex.Sqs.Common;
 using Zenlebex.Sqs.Common.Class;
 using Zenlebex.Framework.Logging;
-using ClientMessage = Zenlebex.Sqs.Common.Class.Message;
 
 namespace Zenlebex.Sqs.Common
 {

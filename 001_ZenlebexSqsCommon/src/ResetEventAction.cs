@@ -1,7 +1,6 @@
 using System.Xml;
 using Zenlebex.Sqs.Common;
 using Zenlebex.Sqs.Common.Class;
-using ClientMessage = Zenlebex.Sqs.Common.Class.Message;
 
 namespace Zenlebex.Sqs.Common
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Zenlebex.Sqs.Common.Class;
-using ClientMessage = Zenlebex.Sqs.Common.Class.Message;
 
 namespace Zenlebex.Sqs.Common {
 	/// <summary>

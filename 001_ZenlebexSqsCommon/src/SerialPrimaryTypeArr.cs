@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Zenlebex.Sqs.Common.GameDatas;
 
 namespace Zenlebex.Sqs.Common
 {

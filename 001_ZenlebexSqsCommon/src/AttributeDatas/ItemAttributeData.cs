@@ -341,7 +341,7 @@ namespace Zenlebex.Sqs.Common.AttributeDatas
 
                     // Category is tested only after every child element is read, so the order of
                     // elements inside a row does not matter.
-                    if (data.Category == (int)ItemType.Buff)
+                    if (data.Category == (int)ItemType.BuffItem)
                     {
                         _buffItems.Add(data.ItemTypeID);
                     }

@@ -1,4 +1,3 @@
-using Zenlebex.Sqs.Common.Handler;
 
 namespace Zenlebex.Sqs.Common.Class
 {

@@ -279,7 +279,7 @@ namespace Zenlebex.Sqs.Common.Class {
 		/// only changed while above 0. OnHurt fires even at 0 HP, and OnDeath only when causeDeath
 		/// is set.
 		/// </summary>
-		public virtual void Hurt(int HPAdded, BulletCommon bullet, bool causeDeath, bool critical){
+		public virtual void Hurt(int HPAdded, BulletCommon bullet, bool causeDeath, bool critical = false){
 			int hp = HP;
 			if(hp > 0) {
 				hp += HPAdded;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Zenlebex.Sqs.Common.AttributeDatas;
-using Zenlebex.Sqs.Common.GameDatas;
 
 namespace Zenlebex.Sqs.Common.Class
 {

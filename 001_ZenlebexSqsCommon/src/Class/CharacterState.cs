@@ -1,0 +1,9 @@
+namespace Zenlebex.Sqs.Common.Class
+{
+    public enum CharacterState
+    {
+        Idle,
+        Battle,
+        Dead
+    }
+}
