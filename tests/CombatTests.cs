@@ -400,6 +400,17 @@ namespace Zenlebex.Sqs.Tests
         }
 
         [Fact]
+        public void ABuffWithoutDataIsRefusedAndLeavesNoState()
+        {
+            var box = new DestructibleObject(7, 100);
+            Assert.False(box.Buff(99));
+            Frame(1f, box);
+            Assert.False(box.Buff(98, Bullet(null, 5)));
+            Frame(1f, box);
+            box.ClearAllBuff();
+        }
+
+        [Fact]
         public void GuidsSkipIdsInUseAndReloadPast65535()
         {
             var guids = new GUidGenerator();

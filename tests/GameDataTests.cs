@@ -57,13 +57,16 @@ namespace Zenlebex.Sqs.Tests
             CharactersAttributeData.Load(Table("<Row><ID>10000001</ID></Row>"));
             LoadingAttributeData.Load(Table(
                 "<Row><ID>9101</ID><TEXTURE_NAME>pic_a</TEXTURE_NAME></Row>" +
-                "<Row><ID>9101</ID><TEXTURE_NAME>pic_b</TEXTURE_NAME></Row>"));
+                "<Row><ID>9101</ID><TEXTURE_NAME>pic_b</TEXTURE_NAME></Row>" +
+                "<Row><ID>1</ID><TEXTURE_NAME>pic_c</TEXTURE_NAME></Row>" +
+                "<Row><ID>1</ID><TEXTURE_NAME>pic_d</TEXTURE_NAME></Row>"));
             FunctionAttributeData.Load(Table(""));
             ScheduleDataAttributeData.Load(Table(""));
             LootAttributeData.Load(Table(
                 "<Row><LOOT_ID>3</LOOT_ID><ITEM_ID>30000001</ITEM_ID><ITEM_TYPE>6</ITEM_TYPE><MIN_COIN>2</MIN_COIN><MAX_COIN>2</MAX_COIN><WEIGHTS>10</WEIGHTS></Row>" +
                 "<Row><LOOT_ID>3</LOOT_ID><ITEM_ID>30000009</ITEM_ID><ITEM_TYPE>6</ITEM_TYPE><WEIGHTS>0</WEIGHTS><CAMOUFLAGE>1</CAMOUFLAGE></Row>" +
-                "<Row><LOOT_ID>3</LOOT_ID><ITEM_ID>30000008</ITEM_ID><ITEM_TYPE>6</ITEM_TYPE><WEIGHTS>0</WEIGHTS><CAMOUFLAGE>1</CAMOUFLAGE></Row>"));
+                "<Row><LOOT_ID>3</LOOT_ID><ITEM_ID>30000008</ITEM_ID><ITEM_TYPE>6</ITEM_TYPE><WEIGHTS>0</WEIGHTS><CAMOUFLAGE>1</CAMOUFLAGE></Row>" +
+                "<Row><LOOT_ID>9</LOOT_ID><ITEM_ID>30000002</ITEM_ID><ITEM_TYPE>6</ITEM_TYPE><WEIGHTS>1</WEIGHTS></Row>"));
             MarqueeAttributeData.Load(Table(
                 "<Row><MARQUEE_ID>Item</MARQUEE_ID><PRIORITY>1</PRIORITY><DESCRIPTION>{0} got {2} x {1}</DESCRIPTION></Row>" +
                 "<Row><MARQUEE_ID>9</MARQUEE_ID><DESCRIPTION>Down at {0}</DESCRIPTION></Row>"));
@@ -87,6 +90,8 @@ namespace Zenlebex.Sqs.Tests
             Assert.Contains(buffItem, new uint[] { 30000002, 30000003 });
 
             Assert.Equal(new[] { "pic_a", "pic_b" }, LoadingAttributeData.GetPicNameList(9101));
+            // An ID below the number of rows read so far is no repeat.
+            Assert.Equal(new[] { "pic_c", "pic_d" }, LoadingAttributeData.GetPicNameList(1));
             Assert.Null(LoadingAttributeData.GetPicNameList(9102));
 
             Assert.True(LootAttributeData.TryRand(3, new Random(1), out LootInfoData loot, out string error), error);
@@ -103,6 +108,10 @@ namespace Zenlebex.Sqs.Tests
             Assert.InRange(remain.Count(entry => entry.BeCamouflage), 1, 2);
             Assert.All(remain.Where(entry => !entry.BeCamouflage), entry => Assert.Equal(30000001u, entry.TypeID));
             Assert.Empty(LootAttributeData.GetRemainItem(3, 5));
+            // A group without decoy rows: every entry is drawn.
+            remain = LootAttributeData.GetRemainItem(9, 6);
+            Assert.InRange(remain.Length, 2, 5);
+            Assert.All(remain, entry => Assert.Equal(30000002u, entry.TypeID));
 
             Assert.Equal("Ann got 3 x Sword", MarqueeAttributeData.GetMarqueeMessage(MarqueeTypes.Item, "Ann", "Sword", "3"));
             Assert.Equal("Down at {0}", MarqueeAttributeData.GetMarqueeMessage(MarqueeTypes.RegularMaintenance));
@@ -190,6 +199,14 @@ namespace Zenlebex.Sqs.Tests
             }
             Assert.Equal(0, drawn[82]);
             Assert.InRange(drawn[80], 250, 350);
+
+            // A group keeps all its rows, also once more rows are read than its LOOT_ID.
+            LootAttributeData.Load(Table(
+                "<Row><LOOT_ID>1</LOOT_ID><ITEM_ID>83</ITEM_ID><WEIGHTS>0</WEIGHTS></Row>" +
+                "<Row><LOOT_ID>1</LOOT_ID><ITEM_ID>84</ITEM_ID><WEIGHTS>0</WEIGHTS></Row>" +
+                "<Row><LOOT_ID>1</LOOT_ID><ITEM_ID>85</ITEM_ID><WEIGHTS>1</WEIGHTS></Row>"));
+            Assert.True(LootAttributeData.TryRand(1, random, out LootInfoData last, out string lastError), lastError);
+            Assert.Equal(85u, last.TypeID);
         }
 
         [Fact]

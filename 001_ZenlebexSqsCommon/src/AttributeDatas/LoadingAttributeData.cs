@@ -44,7 +44,7 @@ namespace Zenlebex.Sqs.Common.AttributeDatas
 					switch (child_node.Name) {
 						case "ID":
 							uint id = uint.Parse(child_node.InnerText);
-							if (Data.ContainsKey(id)) {
+							if (Data.ContainsKey(i)) {
 								CommonLogger.Error("LoadingAttributeData have the same key. loadingID: " + id);
 							}
 							else {

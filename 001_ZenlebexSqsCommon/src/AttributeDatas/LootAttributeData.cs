@@ -113,7 +113,7 @@ namespace Zenlebex.Sqs.Common.AttributeDatas
 					switch (child_node.Name) {
 					case "LOOT_ID":
 						int id = int.Parse(child_node.InnerText);
-						if (Data.ContainsKey(id)) {
+						if (Data.ContainsKey(data.LootID)) {
 							CommonLogger.Error("LootAttributeData have the same key. lootID: " + id);
 						}
 						else {
@@ -367,9 +367,10 @@ namespace Zenlebex.Sqs.Common.AttributeDatas
 
 			// _tmpLootData is shared static storage; ToArray hands the caller a copy.
 			_tmpLootData.Clear();
-			List<int> cammoufageLootTable = new List<int>();
+			List<int> cammoufageLootTable;
 			if (!_camouflage.TryGetValue(lootTypeID, out cammoufageLootTable)) {
 				CommonLogger.Warn("[LootAttributeData.GetCamouflageItem] loot_type_id(" + lootTypeID + ") not found!!");
+				cammoufageLootTable = new List<int>();
 			}
 
 			int randCamouflage = RandomInst.Next() % 2;
@@ -377,7 +378,10 @@ namespace Zenlebex.Sqs.Common.AttributeDatas
 			int randCamouflageIdx2 = -1;
 			
 			//random items
-			if (randCamouflage == 0 || cammoufageLootTable.Count == 1) {
+			if (cammoufageLootTable.Count == 0) {
+				// A group without decoy rows gets real draws only.
+			}
+			else if (randCamouflage == 0 || cammoufageLootTable.Count == 1) {
 				randCamouflageIdx = RandomInst.Next(0, cammoufageLootTable.Count);
 				lootNum -= 1;
 			} 

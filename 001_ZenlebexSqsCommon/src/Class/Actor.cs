@@ -78,15 +78,15 @@ namespace Zenlebex.Sqs.Common.Class
                 // cached CollisionAttribute is kept.
                 if (_collisionType == value)
                     return;
-                // TryGetValue writes straight into _collisionAttribute. On a miss the cached
-                // attribute is overwritten with its default while _collisionType keeps its old
-                // value, so the two can disagree afterwards.
-                if (!CollisionAttributeData.Data.TryGetValue(value, out _collisionAttribute))
+                // On a miss both the type and the cached attribute keep their old values.
+                CollisionAttributeData collisionAttribute;
+                if (!CollisionAttributeData.Data.TryGetValue(value, out collisionAttribute))
                 {
                     CommonLogger.Error("CollisionAttributeData have no key. ID: " + value);
                     return;
                 }
 
+                _collisionAttribute = collisionAttribute;
                 _collisionType = value;
             }
         }

@@ -26,6 +26,8 @@ namespace Zenlebex.Sqs.Common.Class {
 			SkillChangeChar = 5,
 			                 
 		}
+		// One generator for all rolls, so rolls made in the same tick differ.
+		private static System.Random _rand = new System.Random();
 		public Character() : base() {
 			this._id =_guids.NewGuid ();
 		}
@@ -252,11 +254,10 @@ namespace Zenlebex.Sqs.Common.Class {
 						}
 					}
 					
-					System.Random rand = new System.Random();
 					// NextDouble is in [0, 1), so the roll runs from 0 to 99. Because of <=, a
 					// Probability of 0 still passes on a roll of 0 (1 in 100), and 100 always
 					// passes.
-					int probability = (int)(100 * (float)rand.NextDouble());
+					int probability = (int)(100 * (float)_rand.NextDouble());
 					if(probability <= bullet.BulletAttributes.Probability) {
 						int buffId = bullet.BulletAttributes.BuffID;
 						if (buffId > 0)
@@ -334,9 +335,8 @@ namespace Zenlebex.Sqs.Common.Class {
 			if (crirate > 0)
 			{
 				// NextDouble is in [0, 1), so a rate of 1 or more always crits.
-				System.Random rand = new System.Random();
 				// critical hit
-				critical = crirate > (float)rand.NextDouble();
+				critical = crirate > (float)_rand.NextDouble();
 				if (critical)
 					factor = 1.0f + attacker.CriDamage;
 			}

@@ -116,6 +116,13 @@ namespace Zenlebex.Sqs.Common.Class
         /// </summary>
         public bool AddBuffState(int buffID)
         {
+            BuffsAttributeData BuffsAttributes;
+            if (!Zenlebex.Framework.BaseData<int, BuffsAttributeData>.Data.TryGetValue(buffID, out BuffsAttributes))
+            {
+                Zenlebex.Framework.Logging.CommonLogger.Error("BuffsAttributeData have no key. ID: " + buffID);
+                return false;
+            }
+
             if(_buffStateIndices.Contains(buffID))
             {
                 _buffStates[buffID].OnLeaveState(_actor);
@@ -123,13 +130,6 @@ namespace Zenlebex.Sqs.Common.Class
             else
             {
                 _buffStateIndices.Add(buffID);
-            }
-
-            BuffsAttributeData BuffsAttributes;
-            if (!Zenlebex.Framework.BaseData<int, BuffsAttributeData>.Data.TryGetValue(buffID, out BuffsAttributes))
-            {
-                Zenlebex.Framework.Logging.CommonLogger.Error("BuffsAttributeData have no key. ID: " + buffID);
-                return false;
             }
 
             // The duration comes from the buff's attribute data, not from the caller.
@@ -144,6 +144,13 @@ namespace Zenlebex.Sqs.Common.Class
         /// </summary>
         public bool AddBuffState(int buffID, BulletCommon bullet)
         {
+            BuffsAttributeData BuffsAttributes;
+            if (!Zenlebex.Framework.BaseData<int, BuffsAttributeData>.Data.TryGetValue(buffID, out BuffsAttributes))
+            {
+                Zenlebex.Framework.Logging.CommonLogger.Error("BuffsAttributeData have no key. ID: " + buffID);
+                return false;
+            }
+
             if (_buffStateIndices.Contains(buffID))
             {
                 _buffStates[buffID].OnLeaveState(_actor);
@@ -151,13 +158,6 @@ namespace Zenlebex.Sqs.Common.Class
             else
             {
                 _buffStateIndices.Add(buffID);
-            }
-
-            BuffsAttributeData BuffsAttributes;
-            if (!Zenlebex.Framework.BaseData<int, BuffsAttributeData>.Data.TryGetValue(buffID, out BuffsAttributes))
-            {
-                Zenlebex.Framework.Logging.CommonLogger.Error("BuffsAttributeData have no key. ID: " + buffID);
-                return false;
             }
             
             var buffState = new BuffState(buffID, BuffsAttributes.Duration, bullet);

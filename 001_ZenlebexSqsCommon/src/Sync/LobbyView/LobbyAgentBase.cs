@@ -2505,7 +2505,7 @@ namespace Zenlebex.Sqs.Common.Sync.LobbyView
             }
             catch (Exception ex) {
                 // A null args is reported as length "0" instead of being dereferenced.
-                CommonLogger.Debug("[SendRPCServerException] string.Fromat failed. " + ex.Message + " " + ex.StackTrace + " args.len = " + (args == null ? "0" : args.Length.ToString()));
+                CommonLogger.Error("[SendRPCServerException] string.Fromat failed. " + ex.Message + " " + ex.StackTrace + " args.len = " + (args == null ? "0" : args.Length.ToString()));
             }
         }
         [EntityRPC(ID = (int) RPC.ServerException)]
