@@ -35,8 +35,7 @@ namespace Zenlebex.Sqs.Common {
 		}
 
 		public int Size () {
-			// long
-			return 8;
+			return CustomTypeSerializer.SIZEOF_LONG;
 		}
 	}
 }

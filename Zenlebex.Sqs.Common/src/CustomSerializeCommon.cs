@@ -79,61 +79,61 @@ namespace Zenlebex.Sqs.Common
 			//保证各个自定义类型间没有继承关系，或者继承关系会引发SerializeMethod和DeserializeMethod需要的参数不一致的问题
 			_regParams = new RegParamStruct[]
 			{
-				new RegParamStruct(UnityEngine.Vector2.zero.GetType(), 1, CustomTypeSerializer.SerializeVector2, CustomTypeSerializer.DeserializeVector2),
-				new RegParamStruct(UnityEngine.Vector3.zero.GetType(), 2, CustomTypeSerializer.SerializeVector3, CustomTypeSerializer.DeserializeVector3),
-				new RegParamStruct(UnityEngine.Vector4.zero.GetType(), 3, CustomTypeSerializer.SerializeVector4, CustomTypeSerializer.DeserializeVector4),
-				new RegParamStruct(typeof(Guid), 4, CustomTypeSerializer.SerializeGuid, CustomTypeSerializer.DeserializeGuid),
-				new RegParamStruct(typeof(DateTime), 5, CustomTypeSerializer.SerializeDateTime, CustomTypeSerializer.DeserializeDateTime),
-				new RegParamStruct(typeof(TimeSpan), 6, CustomTypeSerializer.SerializeTimeSpan, CustomTypeSerializer.DeserializeTimeSpan),
-				new RegParamStruct(typeof(UInt64), 7, CustomTypeSerializer.SerializeUlong, CustomTypeSerializer.DeserializeUlong),
-				new RegParamStruct(typeof(UInt32), 8, CustomTypeSerializer.SerializeUint, CustomTypeSerializer.DeserializeUint),
-				new RegParamStruct(typeof(ushort), 31, CustomTypeSerializer.SerializeUshort, CustomTypeSerializer.DeserializeUshort),
+				new RegParamStruct(typeof(Vector2), (byte)CustomTypeCode.Vector2, CustomTypeSerializer.SerializeVector2, CustomTypeSerializer.DeserializeVector2),
+				new RegParamStruct(typeof(Vector3), (byte)CustomTypeCode.Vector3, CustomTypeSerializer.SerializeVector3, CustomTypeSerializer.DeserializeVector3),
+				new RegParamStruct(typeof(Vector4), (byte)CustomTypeCode.Vector4, CustomTypeSerializer.SerializeVector4, CustomTypeSerializer.DeserializeVector4),
+				new RegParamStruct(typeof(Guid), (byte)CustomTypeCode.Guid, CustomTypeSerializer.SerializeGuid, CustomTypeSerializer.DeserializeGuid),
+				new RegParamStruct(typeof(DateTime), (byte)CustomTypeCode.DateTime, CustomTypeSerializer.SerializeDateTime, CustomTypeSerializer.DeserializeDateTime),
+				new RegParamStruct(typeof(TimeSpan), (byte)CustomTypeCode.TimeSpan, CustomTypeSerializer.SerializeTimeSpan, CustomTypeSerializer.DeserializeTimeSpan),
+				new RegParamStruct(typeof(UInt64), (byte)CustomTypeCode.Ulong, CustomTypeSerializer.SerializeUlong, CustomTypeSerializer.DeserializeUlong),
+				new RegParamStruct(typeof(UInt32), (byte)CustomTypeCode.Uint, CustomTypeSerializer.SerializeUint, CustomTypeSerializer.DeserializeUint),
+				new RegParamStruct(typeof(ushort), (byte)CustomTypeCode.Ushort, CustomTypeSerializer.SerializeUshort, CustomTypeSerializer.DeserializeUshort),
 
-				new RegParamStruct(typeof(CharBookInfoTable), 9, 
+				new RegParamStruct(typeof(CharBookInfoTable), (byte)CustomTypeCode.CharBookInfoTable, 
 					CharBookInfoTable.Serialize, CharBookInfoTable.Deserialize),
-				new RegParamStruct(typeof(CharInfoData), 10, 
+				new RegParamStruct(typeof(CharInfoData), (byte)CustomTypeCode.CharInfoData, 
 					CustomSerializer<CharInfoData>.Serialize, CustomSerializer<CharInfoData>.Deserialize),
-				new RegParamStruct(typeof(LevelInfoData), 11,
+				new RegParamStruct(typeof(LevelInfoData), (byte)CustomTypeCode.LevelInfoData,
 					CustomSerializer<LevelInfoData>.Serialize, CustomSerializer<LevelInfoData>.Deserialize),
-				new RegParamStruct(typeof(ItemInfoData), 14, 
+				new RegParamStruct(typeof(ItemInfoData), (byte)CustomTypeCode.ItemInfoData, 
 					CustomSerializer<ItemInfoData>.Serialize, CustomSerializer<ItemInfoData>.Deserialize),
-				new RegParamStruct(typeof(LootInfoData), 15, 
+				new RegParamStruct(typeof(LootInfoData), (byte)CustomTypeCode.LootInfoData, 
 					CustomSerializer<LootInfoData>.Serialize, CustomSerializer<LootInfoData>.Deserialize),
-				new RegParamStruct(typeof(RecommendPlayerInfoData), 12, 
+				new RegParamStruct(typeof(RecommendPlayerInfoData), (byte)CustomTypeCode.RecommandPlayerInfoData, 
 					CustomSerializer<RecommendPlayerInfoData>.Serialize, CustomSerializer<RecommendPlayerInfoData>.Deserialize),
-				new RegParamStruct(typeof(FriendInfoData), 13, 
+				new RegParamStruct(typeof(FriendInfoData), (byte)CustomTypeCode.FriendInfoData, 
 					CustomSerializer<FriendInfoData>.Serialize, CustomSerializer<FriendInfoData>.Deserialize),
-				new RegParamStruct(typeof(CustomDateTime), 16, 
+				new RegParamStruct(typeof(CustomDateTime), (byte)CustomTypeCode.CustomDateTime, 
 					CustomSerializer<CustomDateTime>.Serialize, CustomSerializer<CustomDateTime>.Deserialize),
-				new RegParamStruct(typeof(PvPInfoData), 17,
+				new RegParamStruct(typeof(PvPInfoData), (byte)CustomTypeCode.PvPInfoData,
 					CustomSerializer<PvPInfoData>.Serialize, CustomSerializer<PvPInfoData>.Deserialize),
-				new RegParamStruct(typeof(PvPRecordData), 18,
+				new RegParamStruct(typeof(PvPRecordData), (byte)CustomTypeCode.PvPRecord,
 					CustomSerializer<PvPRecordData>.Serialize, CustomSerializer<PvPRecordData>.Deserialize),
-				new RegParamStruct(typeof(SeasonWinnerData), 19,
+				new RegParamStruct(typeof(SeasonWinnerData), (byte)CustomTypeCode.PvPSeasonData,
 					CustomSerializer<SeasonWinnerData>.Serialize, CustomSerializer<SeasonWinnerData>.Deserialize),
-				new RegParamStruct(typeof(MailItemData), 20,
+				new RegParamStruct(typeof(MailItemData), (byte)CustomTypeCode.MailItemData,
 					CustomSerializer<MailItemData>.Serialize, CustomSerializer<MailItemData>.Deserialize),
-				new RegParamStruct(typeof(InfChlLevelInfoData), 21,
+				new RegParamStruct(typeof(InfChlLevelInfoData), (byte)CustomTypeCode.InfChlLevelInfoData,
 					CustomSerializer<InfChlLevelInfoData>.Serialize, CustomSerializer<InfChlLevelInfoData>.Deserialize),
-				new RegParamStruct(typeof(EquipInfoData), 22,
+				new RegParamStruct(typeof(EquipInfoData), (byte)CustomTypeCode.EquipInfoData,
 					CustomSerializer<EquipInfoData>.Serialize, CustomSerializer<EquipInfoData>.Deserialize),
 
-				new RegParamStruct(typeof(WBInfoData), 23, 
+				new RegParamStruct(typeof(WBInfoData), (byte)CustomTypeCode.WBInfoData, 
 					CustomSerializer<WBInfoData>.Serialize, CustomSerializer<WBInfoData>.Deserialize),
-				new RegParamStruct(typeof(WBPlayerInfoData), 24, 
+				new RegParamStruct(typeof(WBPlayerInfoData), (byte)CustomTypeCode.WBPlayerInfoData, 
 					CustomSerializer<WBPlayerInfoData>.Serialize, CustomSerializer<WBPlayerInfoData>.Deserialize),
-				new RegParamStruct(typeof(MallDayLimitedData), 25, 
+				new RegParamStruct(typeof(MallDayLimitedData), (byte)CustomTypeCode.MallDayLimitedData, 
 					CustomSerializer<MallDayLimitedData>.Serialize, CustomSerializer<MallDayLimitedData>.Deserialize),
-				new RegParamStruct(typeof(MissionConditionData), 26,
+				new RegParamStruct(typeof(MissionConditionData), (byte)CustomTypeCode.MissionConditionData,
 					CustomSerializer<MissionConditionData>.Serialize, CustomSerializer<MissionConditionData>.Deserialize),
-				new RegParamStruct(typeof(MissionData), 27,
+				new RegParamStruct(typeof(MissionData), (byte)CustomTypeCode.MissionData,
 					CustomSerializer<MissionData>.Serialize, CustomSerializer<MissionData>.Deserialize),
-				new RegParamStruct(typeof(MemberInfoData), 28,
+				new RegParamStruct(typeof(MemberInfoData), (byte)CustomTypeCode.MemberInfoData,
 					CustomSerializer<MemberInfoData>.Serialize, CustomSerializer<MemberInfoData>.Deserialize),
 
-				new RegParamStruct(typeof(BillingData), 29,
+				new RegParamStruct(typeof(BillingData), (byte)CustomTypeCode.BillingData,
 					CustomSerializer<BillingData>.Serialize, CustomSerializer<BillingData>.Deserialize),
-				new RegParamStruct(typeof(ConfirmMsgData), 30,
+				new RegParamStruct(typeof(ConfirmMsgData), (byte)CustomTypeCode.ConfirmMsgData,
 					CustomSerializer<ConfirmMsgData>.Serialize, CustomSerializer<ConfirmMsgData>.Deserialize),
 			};
 		}
@@ -862,8 +862,8 @@ namespace Zenlebex.Sqs.Common
 		/// </summary>
 		public int Size()
 		{
-			Int32 stoneLen = (EquipIDs == null) ? 0 : EquipIDs.Length;
-			return MIN_DATA_SIZE + sizeof(UInt64) * stoneLen + 4;	//int32 for stoneLen
+			Int32 equipCount = (EquipIDs == null) ? 0 : EquipIDs.Length;
+			return MIN_DATA_SIZE + sizeof(UInt64) * equipCount + CustomTypeSerializer.SIZEOF_INT;	//int32 for equipCount
 		}
 	}
 }

@@ -23,17 +23,17 @@ namespace Zenlebex.Sqs.Common
         /// </summary>
         public static byte[] Serialize(object obj)
         {
-            T skillData = (T)obj;
-            byte[] input = new byte[skillData.Size()];
-            skillData.Serialize(skillData, ref input);
+            T data = (T)obj;
+            byte[] input = new byte[data.Size()];
+            data.Serialize(data, ref input);
             return input;
         }
 
         public static object Deserialize(byte[] source)
         {
-            T skillData = new T();
-            skillData.Deserialize(source, ref skillData);
-            return skillData;
+            T data = new T();
+            data.Deserialize(source, ref data);
+            return data;
         }
 
         public static T Read(ref BinaryReader binReader)
@@ -63,7 +63,7 @@ namespace Zenlebex.Sqs.Common
         public static int Size(T obj)
         {
             // Payload plus the 4-byte prefix that Write adds.
-            return obj.Size() + 4/*size*/;
+            return obj.Size() + CustomTypeSerializer.SIZEOF_INT;
         }
 
         public static int SizeArray(T[] arr)
@@ -72,7 +72,7 @@ namespace Zenlebex.Sqs.Common
             {
                 // Null and empty arrays both take only the 4-byte count and are read back as an
                 // empty array.
-                return 4/*size*/;
+                return CustomTypeSerializer.SIZEOF_INT;
             }
             else
             {
@@ -81,7 +81,7 @@ namespace Zenlebex.Sqs.Common
                 {
                     size += Size(arr[i]);
                 }
-                size += 4;/*size*/
+                size += CustomTypeSerializer.SIZEOF_INT;
                 return size;
             }
         }

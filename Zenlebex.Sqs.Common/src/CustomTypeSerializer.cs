@@ -75,8 +75,8 @@ namespace Zenlebex.Sqs.Common {
 			
 			return new Vector4() {
 				w = BitConverter.ToSingle(source, 0),
-				x = BitConverter.ToSingle(source, 4),
-				y = BitConverter.ToSingle(source, 8),
+				x = BitConverter.ToSingle(source, SIZEOF_FLOAT),
+				y = BitConverter.ToSingle(source, SIZEOF_FLOAT + SIZEOF_FLOAT),
 				z = BitConverter.ToSingle(source, SIZEOF_VECTOR3)
 			};
 		}

@@ -48,7 +48,7 @@ namespace Zenlebex.Sqs.Common
         {
             // Fixed-width numeric types only, e.g. three ints take 3 × 4 + 4 = 16 bytes. arr must
             // not be null.
-            return TypeHelper.SizeOf(typeof(T)) * arr.Length + 4;/*size*/
+            return TypeHelper.SizeOf(typeof(T)) * arr.Length + CustomTypeSerializer.SIZEOF_INT;
         }
 
         private static void Writer(Type type, ref BinaryWriter binWriter, T value)

@@ -27,7 +27,7 @@ namespace Zenlebex.Sqs.Common
         public static int GetByteCount(string str)
         {
             // For example, "abc" takes 6 bytes plus the 4-byte prefix, 10 in all.
-            return System.Text.Encoding.Unicode.GetByteCount(str) + 4;/*size*/
+            return System.Text.Encoding.Unicode.GetByteCount(str) + CustomTypeSerializer.SIZEOF_INT;
         }
         public static void Write(ref BinaryWriter binWriter, string str)
         {
@@ -38,9 +38,9 @@ namespace Zenlebex.Sqs.Common
 
         public static string Read(ref BinaryReader binReader)
         {
-            int Size = binReader.ReadInt32();
+            int size = binReader.ReadInt32();
             // Clamped like CustomSerializer, so a truncated stream gives a shorter string.
-            return Deserialize(binReader.ReadBytes(ReadableCount(binReader, Size)));
+            return Deserialize(binReader.ReadBytes(ReadableCount(binReader, size)));
         }
 
         private static int ReadableCount(BinaryReader binReader, int size)
