@@ -315,14 +315,12 @@ namespace Zenlebex.Sqs.Common.Class
         /// </summary>
         public virtual bool Buff(int buffID)
         {
-            var result = ActorStateManager.AddBuffState(buffID);
-            return result;
+            return ActorStateManager.AddBuffState(buffID);
         }
 
         public virtual bool Buff(int buffID, BulletCommon bullet)
         {
-            var result = ActorStateManager.AddBuffState(buffID, bullet);
-            return result;
+            return ActorStateManager.AddBuffState(buffID, bullet);
         }
 
         public virtual void ClearAllBuff()

@@ -111,16 +111,15 @@ namespace Zenlebex.Sqs.Common.Class
                 var character = actor as Character;
                 if (character != null)
                 {
-                    var ch = character;
                     // Reference count for each immunity key, so overlapping buffs granting the
                     // same immunity release it only when the last one leaves.
                     if (_immunity > 0)
                     {
                         int immunityCount = 0;
-                        if (ch.ImmunityBuffs.TryGetValue(_immunity, out immunityCount))
-                            ch.ImmunityBuffs[_immunity] = ++immunityCount;
+                        if (character.ImmunityBuffs.TryGetValue(_immunity, out immunityCount))
+                            character.ImmunityBuffs[_immunity] = ++immunityCount;
                         else
-                            ch.ImmunityBuffs.Add(_immunity, ++immunityCount);
+                            character.ImmunityBuffs.Add(_immunity, ++immunityCount);
                     }
                     
                     // The flat value takes priority. The percentage is used only when the flat
@@ -258,27 +257,26 @@ namespace Zenlebex.Sqs.Common.Class
                         var character = actor as Character;
                         if (character != null)
                         {
-                            Character ch = character;
                             // When HPAdd is 0, a tick falls back to the HPPlus percentage even if
                             // HPPlus is 0 too.
                             if (_buffsAttributes.HPAdd != 0)
                             {
                                 HPAdded = _buffsAttributes.HPAdd;
-                                if (ch.HP + HPAdded > ch.MaxHP)
+                                if (character.HP + HPAdded > character.MaxHP)
                                 {
-                                    HPAdded = ch.MaxHP - ch.HP;
+                                    HPAdded = character.MaxHP - character.HP;
                                 }
-                                ch.Hurt(HPAdded, _causeBullet, true);
+                                character.Hurt(HPAdded, _causeBullet, true);
                             }
                             else
                             {
                                 float percent = _buffsAttributes.HPPlus / 10000f;
-                                HPAdded = (int)(percent * ch.MaxHP);
-                                if (ch.HP + HPAdded > ch.MaxHP)
+                                HPAdded = (int)(percent * character.MaxHP);
+                                if (character.HP + HPAdded > character.MaxHP)
                                 {
-                                    HPAdded = ch.MaxHP - ch.HP;
+                                    HPAdded = character.MaxHP - character.HP;
                                 }
-                                ch.Hurt(HPAdded, _causeBullet, true);
+                                character.Hurt(HPAdded, _causeBullet, true);
                             }
                         }
 
@@ -307,28 +305,27 @@ namespace Zenlebex.Sqs.Common.Class
                 var character = actor as Character;
                 if (character != null)
                 {
-                    var ch = character;
-                    ch.ATKEnhancedCon -= ATKConAdded;
-                    ch.ATKEnhancedPer -= ATKPerAdded;
-                    ch.DEFEnhancedCon -= DEFConAdded;
-                    ch.DEFEnhancedPer -= DEFPerAdded;
-                    ch.SpeedEnhanced -= SPDAdded;
-                    ch.CriRateEnhancedCon -= CriRateConAdded / 10000.0f;
-                    ch.CriRateEnhancedPer -= CriRatePerAdded;
-                    ch.CriDamageEnhancedCon -= CriDmgConAdded / 10000.0f;
-                    ch.CriDamageEnhancedPer -= CriDmgPerAdded;
+                    character.ATKEnhancedCon -= ATKConAdded;
+                    character.ATKEnhancedPer -= ATKPerAdded;
+                    character.DEFEnhancedCon -= DEFConAdded;
+                    character.DEFEnhancedPer -= DEFPerAdded;
+                    character.SpeedEnhanced -= SPDAdded;
+                    character.CriRateEnhancedCon -= CriRateConAdded / 10000.0f;
+                    character.CriRateEnhancedPer -= CriRatePerAdded;
+                    character.CriDamageEnhancedCon -= CriDmgConAdded / 10000.0f;
+                    character.CriDamageEnhancedPer -= CriDmgPerAdded;
 
                     if (_immunity > 0)
                     {
                         int immunityCount = 0;
-                        if (ch.ImmunityBuffs.TryGetValue(_immunity, out immunityCount))
+                        if (character.ImmunityBuffs.TryGetValue(_immunity, out immunityCount))
                         {
                             // Removes the key once the count reaches zero, so an empty key never
                             // lingers as an immunity.
                             if (--immunityCount <= 0)
-                                ch.ImmunityBuffs.Remove(_immunity);
+                                character.ImmunityBuffs.Remove(_immunity);
                             else
-                                ch.ImmunityBuffs[_immunity] = immunityCount;
+                                character.ImmunityBuffs[_immunity] = immunityCount;
                         }
 
                     }
@@ -336,12 +333,12 @@ namespace Zenlebex.Sqs.Common.Class
                     // _isDaze is true here, so this call passes false and clears the stun.
                     if (_isDaze)
                     {
-                        ch.SetDaze(!_isDaze);
+                        character.SetDaze(!_isDaze);
                     }
 
                     if (IsInvincible)
                     {
-                        ch.UnLockInvincible();
+                        character.UnLockInvincible();
                     }
                 }
             }

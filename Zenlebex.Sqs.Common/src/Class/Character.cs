@@ -328,7 +328,6 @@ namespace Zenlebex.Sqs.Common.Class {
 				damage_NType = 0;
 			}
 
-			float atk = 0.0f;
 			float factor = 1.0f;
 
 			float crirate = attacker.CriRate;
@@ -347,8 +346,7 @@ namespace Zenlebex.Sqs.Common.Class {
 
 			// For example, ATK 200 with a crit at CriDamage 0.5, Damage_PType 1.2 and Damage_NType
 			// 30 gives 200 * 1.5 * 1.2 + 30 = 390.
-			atk = attacker.ATK * factor * damage_PType + damage_NType;
-			return atk;
+			return attacker.ATK * factor * damage_PType + damage_NType;
 		}
 
 		#endregion
@@ -552,7 +550,6 @@ namespace Zenlebex.Sqs.Common.Class {
 			}
 			else if (state is MoveState)
 			{
-				MoveState ms = (MoveState)state;
 				// A MoveState blocks actions, and with them the skill tree, until it is left.
 				this.LockAction();
 			}
@@ -575,7 +572,6 @@ namespace Zenlebex.Sqs.Common.Class {
 			}
 			else if (state is MoveState)
 			{
-				MoveState ms = (MoveState)state;
 				this.UnLockAction();
 			}
 			base.LeaveState(state);
@@ -604,7 +600,7 @@ namespace Zenlebex.Sqs.Common.Class {
 		{
 			// Immunity is keyed by the buff's Type, not its ID. Throws KeyNotFoundException for a
 			// buff ID with no data.
-			return ImmunityBuffs.ContainsKey((int)BaseData<int, BuffsAttributeData>.Data[buffID].Type);
+			return ImmunityBuffs.ContainsKey(BaseData<int, BuffsAttributeData>.Data[buffID].Type);
 		}
 		#endregion
 

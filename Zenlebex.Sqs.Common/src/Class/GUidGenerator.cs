@@ -39,12 +39,11 @@ namespace Zenlebex.Sqs.Common.Class{
 			return retStr;
 		}
 		private UInt32 _GetUID(UInt32 val){
-			UInt32 temp=0;
 			UInt32 newUid=val;
 			do{
-				temp=newUid=(UInt32)(newUid+1);
-			}while(_guids.Contains(temp));
-			return temp;
+				newUid++;
+			}while(_guids.Contains(newUid));
+			return newUid;
 		}
 		/// <summary>
 		/// After clearing, IDs restart at 1 and may repeat ones still held by actors.

@@ -116,8 +116,8 @@ namespace Zenlebex.Sqs.Common.Class
         /// </summary>
         public bool AddBuffState(int buffID)
         {
-            BuffsAttributeData BuffsAttributes;
-            if (!Zenlebex.Framework.BaseData<int, BuffsAttributeData>.Data.TryGetValue(buffID, out BuffsAttributes))
+            BuffsAttributeData buffsAttributes;
+            if (!Zenlebex.Framework.BaseData<int, BuffsAttributeData>.Data.TryGetValue(buffID, out buffsAttributes))
             {
                 Zenlebex.Framework.Logging.CommonLogger.Error("BuffsAttributeData have no key. ID: " + buffID);
                 return false;
@@ -133,7 +133,7 @@ namespace Zenlebex.Sqs.Common.Class
             }
 
             // The duration comes from the buff's attribute data, not from the caller.
-            var buffState = new BuffState(buffID, BuffsAttributes.Duration);
+            var buffState = new BuffState(buffID, buffsAttributes.Duration);
             _buffStates[buffID] = buffState;
             buffState.OnEnterState(_actor);
             return true;
@@ -144,8 +144,8 @@ namespace Zenlebex.Sqs.Common.Class
         /// </summary>
         public bool AddBuffState(int buffID, BulletCommon bullet)
         {
-            BuffsAttributeData BuffsAttributes;
-            if (!Zenlebex.Framework.BaseData<int, BuffsAttributeData>.Data.TryGetValue(buffID, out BuffsAttributes))
+            BuffsAttributeData buffsAttributes;
+            if (!Zenlebex.Framework.BaseData<int, BuffsAttributeData>.Data.TryGetValue(buffID, out buffsAttributes))
             {
                 Zenlebex.Framework.Logging.CommonLogger.Error("BuffsAttributeData have no key. ID: " + buffID);
                 return false;
@@ -160,7 +160,7 @@ namespace Zenlebex.Sqs.Common.Class
                 _buffStateIndices.Add(buffID);
             }
             
-            var buffState = new BuffState(buffID, BuffsAttributes.Duration, bullet);
+            var buffState = new BuffState(buffID, buffsAttributes.Duration, bullet);
             _buffStates[buffID] = buffState;
             buffState.OnEnterState(_actor);
             return true;
@@ -348,9 +348,9 @@ namespace Zenlebex.Sqs.Common.Class
             var deltaTime = Time.deltaTime;
 
             #region BuffState
-            var buffIndicesCount = _buffStateIndices.Count;
+            var indicesCount = _buffStateIndices.Count;
             var i = 0;
-            for (; i < buffIndicesCount && i >= 0 && buffIndicesCount >= 0; i++)
+            for (; i < indicesCount && i >= 0 && indicesCount >= 0; i++)
             {
                 int index = _buffStateIndices[i];
 
@@ -368,15 +368,15 @@ namespace Zenlebex.Sqs.Common.Class
                     if (i < _buffStateIndices.Count)
                     {
                         _buffStateIndices.RemoveAt(i--);
-                        buffIndicesCount--;
+                        indicesCount--;
                     }
                 }
             }
             #endregion
             #region TimerState
-            buffIndicesCount = _timerStateIndices.Count;
+            indicesCount = _timerStateIndices.Count;
             i = 0;
-            for (; i < buffIndicesCount && i >= 0 && buffIndicesCount >= 0; i++)
+            for (; i < indicesCount && i >= 0 && indicesCount >= 0; i++)
             {
                 var type = _timerStateIndices[i];
 
@@ -388,7 +388,7 @@ namespace Zenlebex.Sqs.Common.Class
                     if (i < _timerStateIndices.Count)
                     {
                         _timerStateIndices.RemoveAt(i--);
-                        buffIndicesCount--;
+                        indicesCount--;
                     }
                 }
                 else
@@ -398,9 +398,9 @@ namespace Zenlebex.Sqs.Common.Class
             }
             #endregion
             #region EffectState
-            buffIndicesCount = _effectStates.Count;
+            indicesCount = _effectStates.Count;
             i = 0;
-            for (; i < buffIndicesCount && i >= 0 && buffIndicesCount >= 0; i++)
+            for (; i < indicesCount && i >= 0 && indicesCount >= 0; i++)
             {
                 if (_effectStates[i].EndTime <= time)
                 {
@@ -408,7 +408,7 @@ namespace Zenlebex.Sqs.Common.Class
                     if (i < _effectStates.Count)
                     {
                         _effectStates.RemoveAt(i--);
-                        buffIndicesCount--;
+                        indicesCount--;
                     }
                 }
                 else

@@ -5,7 +5,7 @@ namespace Zenlebex.Sqs.Common.Class
     public class TimerState : BaseState
     {
         /// <summary>
-        /// Category of a timed state. The values are not referenced in the code shown.
+        /// Category of a timed state.
         /// </summary>
         public enum STATE_TYPE
         {
