@@ -48,52 +48,52 @@ namespace Zenlebex.Sqs.Common.AttributeDatas
 		}
 
 		//ATK固定增加
-		private int _aTKAdd;
+		private int _atkAdd;
 		public int ATKAdd {
-			get { return _aTKAdd; }
-			private set { _aTKAdd = value; }
+			get { return _atkAdd; }
+			private set { _atkAdd = value; }
 		}
 
 		//ATK萬分比增加
-		private int _aTKPlus;
+		private int _atkPlus;
 		public int ATKPlus {
-			get { return _aTKPlus; }
-			private set { _aTKPlus = value; }
+			get { return _atkPlus; }
+			private set { _atkPlus = value; }
 		}
 
 		//HP固定增加
-		private int _hPAdd;
+		private int _hpAdd;
 		public int HPAdd {
-			get { return _hPAdd; }
-			private set { _hPAdd = value; }
+			get { return _hpAdd; }
+			private set { _hpAdd = value; }
 		}
 
 		//HP萬分比增加(MaxHP)
-		private int _hPPlus;
+		private int _hpPlus;
 		public int HPPlus {
-			get { return _hPPlus; }
-			private set { _hPPlus = value; }
+			get { return _hpPlus; }
+			private set { _hpPlus = value; }
 		}
 
 		//DEF固定增加
-		private int _dEFAdd;
+		private int _defAdd;
 		public int DEFAdd {
-			get { return _dEFAdd; }
-			private set { _dEFAdd = value; }
+			get { return _defAdd; }
+			private set { _defAdd = value; }
 		}
 
 		//DEF萬分比增加
-		private int _dEFPlus;
+		private int _defPlus;
 		public int DEFPlus {
-			get { return _dEFPlus; }
-			private set { _dEFPlus = value; }
+			get { return _defPlus; }
+			private set { _defPlus = value; }
 		}
 
 		//移動速度增益(比例)
-		private float _sPDPlus;
+		private float _spdPlus;
 		public float SPDPlus {
-			get { return _sPDPlus; }
-			private set { _sPDPlus = value; }
+			get { return _spdPlus; }
+			private set { _spdPlus = value; }
 		}
 
 		//爆擊率固定增加(萬分之一)

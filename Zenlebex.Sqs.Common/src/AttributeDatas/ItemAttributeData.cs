@@ -360,9 +360,9 @@ namespace Zenlebex.Sqs.Common.AttributeDatas
         public static bool HasItemType(Int32 itemType)
         {
             //道具存在，返回true
-            if (itemType > -1 && itemType < 9)
+            if (itemType > (int)ItemType.None && itemType < (int)ItemType.Last)
             {
-                // This checks only the fixed range 0 to 8 inclusive and does not look at the
+                // This checks only the fixed range from Char to Egg and does not look at the
                 // loaded table.
                 return true;
             }

@@ -36,7 +36,7 @@ namespace Zenlebex.Sqs.Common.AttributeDatas
 		private static int[,] _fakeLootItem = new int[,] {{0,50}, {-1,25}, {-2,20}, {-3,5}};
 		private static System.Random RandomInst = new Random();
 
-		#region Variab
+		#region Variable
 		private int _lootID;
 		public int LootID
 		{

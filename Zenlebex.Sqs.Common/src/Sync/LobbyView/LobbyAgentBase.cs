@@ -1223,7 +1223,7 @@ namespace Zenlebex.Sqs.Common.Sync.LobbyView
         }
 
         /// <summary>
-        /// sortType is a raw byte; its values are not defined in this file.
+        /// sortType is a PvPSortEnum value sent as a raw byte.
         /// </summary>
         public void SendRPCReqPvPRanking(byte sortType)
         {
