@@ -5,7 +5,7 @@ namespace Zenlebex.Sqs.Common
 {
     /// <summary>
     /// new customserialize for easy build & ILSpy debug
-    /// struct ICustomSerialize<((MyStructName)>
+    /// struct MyStructName : ICustomSerialize<MyStructName>
     /// {
     ///     new MyStructName();
     ///     public void Serialize( MyStructName src, ref byte[] dest)

@@ -93,10 +93,10 @@ namespace Zenlebex.Sqs.Common.AttributeDatas
 		/// Returns the stored list itself, or null for an unknown ID.
 		/// </summary>
 		public static List<string> GetPicNameList(uint loadingID) {
-			List<string> temp;
+			List<string> picNames;
 
-			if (_picsName.TryGetValue(loadingID, out temp)) {
-				return temp;
+			if (_picsName.TryGetValue(loadingID, out picNames)) {
+				return picNames;
 			}
 			return null;
 		}

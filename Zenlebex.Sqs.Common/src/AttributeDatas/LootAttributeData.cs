@@ -156,19 +156,19 @@ namespace Zenlebex.Sqs.Common.AttributeDatas
 					// Decoy rows also stay in the weight table and the normal list, so TryRand can
 					// draw them too.
 					if (data.Camouflage) {
-						List<int> temp;
-						if (!_camouflage.TryGetValue(data.LootTypeID, out temp)) {
-							temp = new List<int>();
-							_camouflage.Add(data.LootTypeID, temp);
+						List<int> camouflageIDs;
+						if (!_camouflage.TryGetValue(data.LootTypeID, out camouflageIDs)) {
+							camouflageIDs = new List<int>();
+							_camouflage.Add(data.LootTypeID, camouflageIDs);
 						}
-						temp.Add(data.LootID);
+						camouflageIDs.Add(data.LootID);
 					}
-					List<int> temp2;
-					if (!_normalTable.TryGetValue(data.LootTypeID, out temp2)) {
-						temp2 = new List<int>();
-						_normalTable.Add(data.LootTypeID, temp2);
+					List<int> normalIDs;
+					if (!_normalTable.TryGetValue(data.LootTypeID, out normalIDs)) {
+						normalIDs = new List<int>();
+						_normalTable.Add(data.LootTypeID, normalIDs);
 					}
-					temp2.Add(data.LootID);
+					normalIDs.Add(data.LootID);
 					i++;
 				}
 				
@@ -179,9 +179,9 @@ namespace Zenlebex.Sqs.Common.AttributeDatas
 		/// Returns the stored list itself, or null for an unknown group.
 		/// </summary>
 		public static List<int> GetLootData(int lootTypeID) {
-			List<int> temp;
-			if(_normalTable.TryGetValue(lootTypeID, out temp)) {
-				return temp;
+			List<int> lootIDs;
+			if(_normalTable.TryGetValue(lootTypeID, out lootIDs)) {
+				return lootIDs;
 			}
 			return null;
 		}
