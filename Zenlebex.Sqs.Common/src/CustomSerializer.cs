@@ -40,24 +40,8 @@ namespace Zenlebex.Sqs.Common
         {
             int size = binReader.ReadInt32();
             T instance = new T();
-            instance.Deserialize(binReader.ReadBytes(ReadableCount(binReader, size)), ref instance);
+            instance.Deserialize(binReader.ReadBytes(SerialString.ReadableCount(binReader, size)), ref instance);
             return instance;
-        }
-
-        /// <summary>
-        /// Caps the read at the bytes left in a seekable stream, so a corrupt large prefix cannot
-        /// size an oversized read. A negative size is passed through unchanged.
-        /// </summary>
-        private static int ReadableCount(BinaryReader binReader, int size)
-        {
-            Stream stream = binReader.BaseStream;
-            if (size > 0 && stream.CanSeek)
-            {
-                long remaining = stream.Length - stream.Position;
-                if (remaining < size)
-                    return remaining > 0 ? (int)remaining : 0;
-            }
-            return size;
         }
 
         public static int Size(T obj)

@@ -39,11 +39,16 @@ namespace Zenlebex.Sqs.Common
         public static string Read(ref BinaryReader binReader)
         {
             int size = binReader.ReadInt32();
-            // Clamped like CustomSerializer, so a truncated stream gives a shorter string.
+            // Clamped, so a truncated stream gives a shorter string.
             return Deserialize(binReader.ReadBytes(ReadableCount(binReader, size)));
         }
 
-        private static int ReadableCount(BinaryReader binReader, int size)
+        /// <summary>
+        /// Caps the read at the bytes left in a seekable stream, so a corrupt large prefix cannot
+        /// size an oversized read. A negative size is passed through unchanged. CustomSerializer
+        /// reads its records through it too.
+        /// </summary>
+        internal static int ReadableCount(BinaryReader binReader, int size)
         {
             Stream stream = binReader.BaseStream;
             if (size > 0 && stream.CanSeek)
